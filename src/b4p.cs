@@ -108,8 +108,9 @@ namespace Dbasic
                 this.b4pdir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
                 this.cPPC = "true";
                 // CodeBase is a file URI. The six characters of "file:\" are stripped to leave a
-                // plain directory path. A path without that prefix is left as is, and cPPC stays
-                // "true".
+                // plain directory path. Where the folder keeps its slashes ("file:/dir", as under
+                // Mono), the five characters of "file:" are stripped, and cPPC stays "true", as for
+                // any path without the "file:\" prefix.
                 if (this.b4pdir.StartsWith("file:\\"))
                 {
                     this.b4pdir = this.b4pdir.Remove(0, 6);
@@ -118,6 +119,10 @@ namespace Dbasic
                     {
                         this.cPPC = "false";
                     }
+                }
+                else if (this.b4pdir.StartsWith("file:"))
+                {
+                    this.b4pdir = this.b4pdir.Remove(0, 5);
                 }
                 this.var__main_args = args;
                 this.initialize();
@@ -293,7 +298,7 @@ namespace Dbasic
                 this.__main_hcf.Clear();
                 // Runs the orientation helper when leaving full screen. It is the counterpart of
                 // the one started in __main_buttfull_click.
-                this.Other.Shell(@"ppcorient\prtr0.exe", "");
+                this.Other.Shell("ppcorient/prtr0.exe", "");
                 this.__main_frmhtml.close();
                 // Returns the buttons, banner and status LED to the stopped state, the same state
                 // __main_buttstop_click sets.
@@ -436,7 +441,7 @@ namespace Dbasic
                 }
                 // Only the bare file name is listed, so the folder is put back in front of it. The
                 // visible "L" button marks that a local file replaced the month selection.
-                this.var__main_swfmovie = @"myshows\" + this.__main_lstfiles.Items[(var__main_idx == "") ? 0 : ((int)double.Parse(var__main_idx, cul))].ToString();
+                this.var__main_swfmovie = "myshows/" + this.__main_lstfiles.Items[(var__main_idx == "") ? 0 : ((int)double.Parse(var__main_idx, cul))].ToString();
                 this.var__main_banner = "          " + this.var__main_swfmovie + " (local)          ";
                 this.__main_buttfileload.Visible = bool.Parse("true".ToLower(cul));
                 var_result = "";
@@ -581,18 +586,18 @@ namespace Dbasic
                     this.var__main_mm = this.__main_cmbmonth.Items[(int)((double)this.__main_cmbmonth.SelectedIndex)].ToString();
                     this.var__main_yy = this.__main_cmbyear.Items[(int)((double)this.__main_cmbyear.SelectedIndex)].ToString();
                     // The offline file name is tried in three spellings, falling back while none
-                    // exists. For March 2007 these are shows\tonightsky_march07.swf, then
-                    // shows\tonights_sky_march2007.swf, then shows\tonights_sky_march_2007.swf.
+                    // exists. For March 2007 these are shows/tonightsky_march07.swf, then
+                    // shows/tonights_sky_march2007.swf, then shows/tonights_sky_march_2007.swf.
                     // The third is kept even if it is also missing, and __main_checkshowfiles
                     // reports that case.
-                    this.var__main_swfmovie = @"shows\tonightsky_" + this.var__main_mm.ToLower(cul) + this.Other.SubString(this.var__main_yy, 2, 2) + ".swf";
+                    this.var__main_swfmovie = "shows/tonightsky_" + this.var__main_mm.ToLower(cul) + this.Other.SubString(this.var__main_yy, 2, 2) + ".swf";
                     if (File.Exists(Path.Combine(this.b4pdir, this.var__main_swfmovie)).ToString(cul).ToLower(cul) == "false")
                     {
-                        this.var__main_swfmovie = @"shows\tonights_sky_" + this.var__main_mm.ToLower(cul) + this.var__main_yy.ToLower(cul) + ".swf";
+                        this.var__main_swfmovie = "shows/tonights_sky_" + this.var__main_mm.ToLower(cul) + this.var__main_yy.ToLower(cul) + ".swf";
                     }
                     if (File.Exists(Path.Combine(this.b4pdir, this.var__main_swfmovie)).ToString(cul).ToLower(cul) == "false")
                     {
-                        this.var__main_swfmovie = @"shows\tonights_sky_" + this.var__main_mm.ToLower(cul) + "_" + this.var__main_yy.ToLower(cul) + ".swf";
+                        this.var__main_swfmovie = "shows/tonights_sky_" + this.var__main_mm.ToLower(cul) + "_" + this.var__main_yy.ToLower(cul) + ".swf";
                     }
                 }
                 // Ten spaces on each side give the scrolling banner a gap between repeats.
@@ -721,7 +726,7 @@ namespace Dbasic
                 this.__main_timerbanner.Enabled = bool.Parse("true".ToLower(cul));
                 // Creates the local-shows folder, which __main_mnuopen_click searches.
                 // CreateDirectory does nothing if the folder already exists.
-                Directory.CreateDirectory(Path.Combine(this.b4pdir, "MyShows"));
+                Directory.CreateDirectory(Path.Combine(this.b4pdir, "myshows"));
                 this.__main_frmmain.show();
                 var_result = "";
             }
@@ -946,10 +951,10 @@ namespace Dbasic
                 var__main_html = var__main_html + @"</object>" + "\r\n";
                 var__main_html = var__main_html + "</body></html>\r\n";
                 // Path.Combine returns its second argument unchanged when that argument is rooted,
-                // so the file lands at b4pdir\index.htm. Both playback buttons navigate to that
+                // so the file lands at b4pdir/index.htm. Both playback buttons navigate to that
                 // same path. The "_main_c1" key must be absent here, because Hashtable.Add throws
                 // on a duplicate. The close-and-remove below keeps it absent for the next call.
-                this.htStreams.Add("_main_c1", new CStreamWriter(Path.Combine(this.b4pdir, this.b4pdir + @"\index.htm"), false, Encoding.UTF8));
+                this.htStreams.Add("_main_c1", new CStreamWriter(Path.Combine(this.b4pdir, this.b4pdir + "/index.htm"), false, Encoding.UTF8));
                 ((StreamWriter)this.htStreams["_main_c1"]).WriteLine(var__main_html);
                 if (this.htStreams.Contains("_main_c1"))
                 {
@@ -1012,7 +1017,7 @@ namespace Dbasic
                     {
                         // Starts the orientation helper on the device only.
                         // __main_buttclosels_click runs the reverse helper.
-                        this.Other.Shell(@"ppcorient\lndsc90.exe", "");
+                        this.Other.Shell("ppcorient/lndsc90.exe", "");
                     }
                     this.__main_hcf.Navigate("file://" + this.b4pdir + "/index.htm");
                     Cursor.Current = bool.Parse("false".ToLower(cul)) ? Cursors.WaitCursor : Cursors.Default;
@@ -1091,7 +1096,7 @@ namespace Dbasic
                 // Creates the subkey if needed before writing "Path", under the same root key as
                 // registration.
                 this.__main_reg.CreateSubKey("", this.var__main_regkey);
-                this.__main_reg.SetStringValue(this.var__main_regkey, "Path", this.b4pdir + @"\tsky-vga.exe");
+                this.__main_reg.SetStringValue(this.var__main_regkey, "Path", this.b4pdir + "/tsky-vga.exe");
                 return "";
             }
             catch (Exception exception)
