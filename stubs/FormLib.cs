@@ -24,6 +24,7 @@ namespace FormLib
             {
                 this.windowBounds = this.form.Bounds;
                 this.form.FormBorderStyle = FormBorderStyle.None;
+                this.form.StartPosition = FormStartPosition.Manual;
                 this.form.Bounds = Screen.PrimaryScreen.Bounds;
             }
             else

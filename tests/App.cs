@@ -22,15 +22,31 @@ namespace Dbasic.Tests
         private Queue<Func<Form, DialogResult>> answers = new Queue<Func<Form, DialogResult>>();
         private List<Form> answered = new List<Form>();
 
-        public string Dir
+        // The program's folder, beside tsky-vga.exe.
+        public static string Dir
         {
-            get { return this.Program.b4pdir; }
+            get { return Path.GetDirectoryName(typeof(b4p).Assembly.Location); }
         }
 
-        public static void Run(Action<App> steps)
+        /// <summary>
+        /// Runs the program on clean folders, with the show files given written first.
+        /// </summary>
+        public static void Run(Action<App> steps, params string[] shows)
         {
             App app = new App();
             Exception error = null;
+            foreach (string folder in new string[] { "shows", "myshows" })
+            {
+                if (Directory.Exists(Path.Combine(Dir, folder)))
+                {
+                    Directory.Delete(Path.Combine(Dir, folder), true);
+                }
+            }
+            File.Delete(Path.Combine(Dir, "index.htm"));
+            foreach (string show in shows)
+            {
+                WriteShow(show);
+            }
             Thread thread = new Thread(delegate()
             {
                 app.Program = (b4p)FormatterServices.GetUninitializedObject(typeof(b4p));
@@ -82,6 +98,11 @@ namespace Dbasic.Tests
             typeof(b4p).GetField("var__main_" + name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(this.Program, value);
         }
 
+        public void Sub(string name)
+        {
+            ((b4p.del0)this.Program.htSubs[name])();
+        }
+
         public void Click(string name)
         {
             object control = this.Program.htControls["__main_" + name];
@@ -131,10 +152,10 @@ namespace Dbasic.Tests
             }
         }
 
-        public void WriteShow(string path)
+        public static void WriteShow(string path)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(this.Dir, path)));
-            File.WriteAllText(Path.Combine(this.Dir, path), "swf");
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Dir, path)));
+            File.WriteAllText(Path.Combine(Dir, path), "swf");
         }
 
         private void AnswerDialogs()
