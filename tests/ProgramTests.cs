@@ -48,6 +48,12 @@ namespace Dbasic.Tests
                 Assert.Equal(new Size(480, 536), main.ClientSize);
                 Assert.Equal(new string[] { "Program", "System" }, new string[] { main.Menu.MenuItems[0].Text, main.Menu.MenuItems[1].Text });
                 Assert.Equal(Month, app.Get<CEnhancedCombo>("__main_cmbmonth").Text);
+                ArrayList years = new ArrayList();
+                for (int year = 2005; year <= DateTime.Now.Year + ((DateTime.Now.Month == 12) ? 1 : 0); year++)
+                {
+                    years.Add(year.ToString());
+                }
+                Assert.Equal(years.ToArray(), new ArrayList(app.Get<CEnhancedCombo>("__main_cmbyear").Items).ToArray());
                 Assert.Equal(DateTime.Now.Year.ToString(), app.Get<CEnhancedCombo>("__main_cmbyear").Text);
                 Assert.Equal("offline", app.Get<CEnhancedImageButton>("__main_buttonoffline").Text);
                 Assert.Equal("shows/tonights_sky_" + Month.ToLower() + "_" + DateTime.Now.Year + ".swf", app.Var("swfmovie"));
@@ -81,7 +87,9 @@ namespace Dbasic.Tests
                 app.Click("buttonoffline");
                 Assert.Equal("http://hubblesite.org/explore_astronomy/tonights_sky/db/21/movie.swf", app.Var("swfmovie"));
                 Assert.Equal("          " + app.Var("swfmovie") + "          ", app.Var("banner"));
+                local.Visible = true;
                 app.Click("cmdthis");
+                Assert.False(local.Visible);
                 Assert.Equal(Month, app.Get<CEnhancedCombo>("__main_cmbmonth").Text);
                 Assert.Equal(DateTime.Now.Year.ToString(), app.Get<CEnhancedCombo>("__main_cmbyear").Text);
                 Assert.Equal("http://hubblesite.org/explore_astronomy/tonights_sky/db/" + (DateTime.Now.Month - 1 + (12 * (DateTime.Now.Year - 2005)) - 5) + "/movie.swf", app.Var("swfmovie"));
