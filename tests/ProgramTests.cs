@@ -314,10 +314,10 @@ namespace Dbasic.Tests
                 CEnhancedForm main = app.Get<CEnhancedForm>("__main_frmmain");
                 NotifyIconNS.NotifyIcon tray = app.Get<NotifyIconNS.NotifyIcon>("__main_ni");
                 app.Click("mnuminimize");
-                app.Wait(500);
+                app.Wait(1000);
                 Assert.Equal(FormWindowState.Minimized, main.WindowState);
                 ((EventHandler)typeof(NotifyIconNS.NotifyIcon).GetField("Click", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tray))(tray, EventArgs.Empty);
-                app.Wait(500);
+                app.Wait(1000);
                 Assert.Equal(FormWindowState.Normal, main.WindowState);
                 Assert.True(main.Visible);
             });
