@@ -83,6 +83,12 @@ namespace Dbasic.Tests
             }
         }
 
+        // The program's name, the caption of its main window.
+        public string Name
+        {
+            get { return this.Get<Form>("__main_frmmain").Text; }
+        }
+
         public T Get<T>(string name)
         {
             return (T)typeof(b4p).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this.Program);

@@ -144,7 +144,7 @@ namespace Dbasic.Tests
                 app.Click("buttstart");
                 app.Get<CEnhancedCombo>("__main_cmbmonth").SelectedIndex = 6;
                 app.Click("buttstart");
-                Assert.Equal(new string[] { " Tonight's Sky: The first available show is of July 2005", " Tonight's Sky: Show not found or not yet available." }, app.Dialogs);
+                Assert.Equal(new string[] { " " + app.Name + ": The first available show is of July 2005", " " + app.Name + ": Show not found or not yet available." }, app.Dialogs);
                 Assert.True(app.Get<CEnhancedImageButton>("__main_buttstart").Enabled);
                 Assert.False(File.Exists(Path.Combine(App.Dir, "index.htm")));
             });
@@ -242,7 +242,7 @@ namespace Dbasic.Tests
                 app.Click("mnuabout");
                 Assert.True(about.Visible);
                 string text = app.Get<CEnhancedLabel>("__main_lababout").Text;
-                Assert.StartsWith("Tonight's Sky for the Pocket PC\r\nVer 0.61 (beta) for VGA Screens", text);
+                Assert.StartsWith(app.Name + " for the Pocket PC\r\nVer 0.61 (beta) for VGA Screens", text);
                 Assert.Contains(".NET Ver " + Environment.Version + "\r\n", text);
                 Assert.Equal(Art("tsky.gif"), Pixel(about.BackgroundImage, 40, 40));
                 Assert.Equal(about.BackColor.ToArgb(), Pixel(about.BackgroundImage, 5, 5).ToArgb());
@@ -284,7 +284,7 @@ namespace Dbasic.Tests
                 bool heldDuringMessage = false;
                 app.Answer(DialogResult.OK, null, delegate { heldDuringMessage = !reminder.Enabled; });
                 typeof(Timer).GetMethod("OnTick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(reminder, new object[] { EventArgs.Empty });
-                Assert.Equal(new string[] { " Unregistered Software: Please register Tonight's Sky.\r\nhttp://www.torvetro.example/pocket/tsky.html" }, app.Dialogs);
+                Assert.Equal(new string[] { " Unregistered Software: Please register " + app.Name + ".\r\nhttp://www.torvetro.example/pocket/tsky.html" }, app.Dialogs);
                 Assert.True(heldDuringMessage);
                 Assert.True(reminder.Enabled);
             });
@@ -343,7 +343,7 @@ namespace Dbasic.Tests
                 Assert.True(main.IsDisposed);
                 Assert.True(app.Get<CEnhancedForm>("__main_frmabout").IsDisposed);
                 Assert.False(app.Get<CEnhancedTimer>("__main_timerbanner").Enabled);
-                Assert.Equal(new string[] { " Confirmation: Sure to close Tonight's Sky?", " Confirmation: Sure to close Tonight's Sky?" }, app.Dialogs);
+                Assert.Equal(new string[] { " Confirmation: Sure to close " + app.Name + "?", " Confirmation: Sure to close " + app.Name + "?" }, app.Dialogs);
             });
             using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\ZalroVia\tSky"))
             {

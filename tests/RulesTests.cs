@@ -31,7 +31,7 @@ namespace Dbasic.Tests
                 app.Get<CEnhancedCombo>("__main_cmbmonth").SelectedIndex = 5;
                 Assert.Equal("http://hubblesite.org/explore_astronomy/tonights_sky/db/0/movie.swf", app.Var("swfmovie"));
                 app.Click("buttstart");
-                Assert.Equal(new string[] { " Tonight's Sky: The first available show is of July 2005" }, app.Dialogs);
+                Assert.Equal(new string[] { " " + app.Name + ": The first available show is of July 2005" }, app.Dialogs);
                 app.Get<CEnhancedCombo>("__main_cmbmonth").SelectedIndex = 6;
                 Assert.Equal("http://hubblesite.org/explore_astronomy/tonights_sky/db/1/movie.swf", app.Var("swfmovie"));
                 app.Click("buttstart");
