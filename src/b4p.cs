@@ -296,9 +296,12 @@ namespace Dbasic
             try
             {
                 this.__main_hcf.Clear();
-                // Runs the orientation helper when leaving full screen. It is the counterpart of
-                // the one started in __main_buttfull_click.
-                this.Other.Shell("ppcorient/prtr0.exe", "");
+                if (this.cPPC.ToLower(cul) == "true")
+                {
+                    // Runs the orientation helper when leaving full screen, on the device only. It
+                    // is the counterpart of the one started in __main_buttfull_click.
+                    this.Other.Shell("ppcorient/prtr0.exe", "");
+                }
                 this.__main_frmhtml.close();
                 // Returns the buttons, banner and status LED to the stopped state, the same state
                 // __main_buttstop_click sets.

@@ -191,6 +191,21 @@ namespace Dbasic.Tests
                 Assert.Equal(Art("led-y.gif"), Pixel(app.Get<CEnhancedImageButton>("__main_buttstatus").MyBitmap, 1, 1));
                 // The rotation helpers were found and started: neither raised the error dialog.
                 Assert.Empty(app.Dialogs);
+                // The desktop build has no rotation helpers, and starts none.
+                typeof(b4p).GetField("cPPC", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(app.Program, "false");
+                Directory.Move(Path.Combine(App.Dir, "ppcorient"), Path.Combine(App.Dir, "ppcorient.off"));
+                try
+                {
+                    app.Click("buttfull");
+                    app.Get<CEnhancedImageButton>("__main_buttclosels").PerformClick();
+                }
+                finally
+                {
+                    Directory.Move(Path.Combine(App.Dir, "ppcorient.off"), Path.Combine(App.Dir, "ppcorient"));
+                }
+                Assert.False(html.Visible);
+                Assert.True(app.Get<CEnhancedImageButton>("__main_buttstart").Enabled);
+                Assert.Empty(app.Dialogs);
             }, ThisShow);
         }
 
