@@ -99,9 +99,14 @@ namespace Dbasic.Tests
             return this.Get<string>("var__main_" + name);
         }
 
+        public void Set(string name, object value)
+        {
+            typeof(b4p).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(this.Program, value);
+        }
+
         public void SetVar(string name, string value)
         {
-            typeof(b4p).GetField("var__main_" + name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(this.Program, value);
+            this.Set("var__main_" + name, value);
         }
 
         public void Sub(string name)

@@ -192,7 +192,7 @@ namespace Dbasic.Tests
                 // The rotation helpers were found and started: neither raised the error dialog.
                 Assert.Empty(app.Dialogs);
                 // The desktop build has no rotation helpers, and starts none.
-                typeof(b4p).GetField("cPPC", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(app.Program, "false");
+                app.Set("cPPC", "false");
                 Directory.Move(Path.Combine(App.Dir, "ppcorient"), Path.Combine(App.Dir, "ppcorient.off"));
                 try
                 {
