@@ -437,7 +437,7 @@ namespace Dbasic
                 // The selection index is compared through its text form. A SelectedIndex of −1,
                 // meaning nothing is chosen, leaves the current show unchanged.
                 var__main_idx = this.__main_lstfiles.SelectedIndex.ToString(cul);
-                if (((var__main_idx == "") ? ((double)0) : double.Parse(var__main_idx, cul)) < (double)0)
+                if (((var__main_idx == "") ? 0 : double.Parse(var__main_idx, cul)) < 0)
                 {
                     var_result = "";
                     return var_result;
@@ -586,8 +586,8 @@ namespace Dbasic
                 else
                 {
                     this.__main_buttonoffline.Text = "offline";
-                    this.var__main_mm = this.__main_cmbmonth.Items[(int)((double)this.__main_cmbmonth.SelectedIndex)].ToString();
-                    this.var__main_yy = this.__main_cmbyear.Items[(int)((double)this.__main_cmbyear.SelectedIndex)].ToString();
+                    this.var__main_mm = this.__main_cmbmonth.Items[this.__main_cmbmonth.SelectedIndex].ToString();
+                    this.var__main_yy = this.__main_cmbyear.Items[this.__main_cmbyear.SelectedIndex].ToString();
                     // The offline file name is tried in three spellings, falling back while none
                     // exists. For March 2007 these are shows/tonightsky_march07.swf, then
                     // shows/tonights_sky_march2007.swf, then shows/tonights_sky_march_2007.swf.
@@ -689,7 +689,7 @@ namespace Dbasic
                 // loop re-parses the last added year and increments it, so the item after "2005"
                 // is "2006".
                 var__main_year = "2005";
-                var__main_count = (double)new DateTime(DateTime.Now.Ticks).Year;
+                var__main_count = new DateTime(DateTime.Now.Ticks).Year;
                 var__main_limit = double.Parse(var__main_year, cul);
                 while (var__main_limit <= var__main_count)
                 {
@@ -700,7 +700,7 @@ namespace Dbasic
                 // In December, next year is added as well, so the coming January can be chosen.
                 if (new DateTime(DateTime.Now.Ticks).Month.ToString(cul) == "12")
                 {
-                    this.__main_cmbyear.Items.Add((new DateTime(DateTime.Now.Ticks).Year + 1.0).ToString(cul));
+                    this.__main_cmbyear.Items.Add((new DateTime(DateTime.Now.Ticks).Year + 1).ToString(cul));
                 }
                 this.htControls.Remove("__main_hcf");
                 // The negative offsets and sizes larger than the form place the viewer's edges
@@ -856,8 +856,8 @@ namespace Dbasic
             {
                 if (bool.Parse(this.var__main_online.ToLower(cul)) == bool.Parse("false"))
                 {
-                    this.var__main_mm = this.__main_cmbmonth.Items[(int)((double)this.__main_cmbmonth.SelectedIndex)].ToString();
-                    this.var__main_yy = this.__main_cmbyear.Items[(int)((double)this.__main_cmbyear.SelectedIndex)].ToString();
+                    this.var__main_mm = this.__main_cmbmonth.Items[this.__main_cmbmonth.SelectedIndex].ToString();
+                    this.var__main_yy = this.__main_cmbyear.Items[this.__main_cmbyear.SelectedIndex].ToString();
                     // Month indexes 0 to 5 are January to June. Those 2005 months come before the
                     // first show.
                     if (this.LCompareEqual(this.var__main_yy, "2005") && (this.__main_cmbmonth.SelectedIndex < 6))
@@ -880,7 +880,7 @@ namespace Dbasic
                     // played.
                     var__main_idx = (this.__main_cmbmonth.SelectedIndex + (12 * this.__main_cmbyear.SelectedIndex) - 5).ToString(cul);
                     // Any result of 0 or less is a month before July 2005, so playback is refused.
-                    if (((var__main_idx == "") ? ((double)0) : double.Parse(var__main_idx, cul)) < 1)
+                    if (((var__main_idx == "") ? 0 : double.Parse(var__main_idx, cul)) < 1)
                     {
                         MessageBox.Show("The first available show is of July 2005", " Tonight's Sky", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1).ToString(cul);
                         var_result = "false";
@@ -1041,7 +1041,7 @@ namespace Dbasic
             {
                 // Moves the first character to the end on each 200 ms tick. For "abc" this gives
                 // "bca". An empty banner is not guarded here.
-                this.var__main_banner = this.Other.SubString(this.var__main_banner, 1, (int)(this.var__main_banner.Length - 1.0)) + this.Other.SubString(this.var__main_banner, 0, 1);
+                this.var__main_banner = this.Other.SubString(this.var__main_banner, 1, this.var__main_banner.Length - 1) + this.Other.SubString(this.var__main_banner, 0, 1);
                 this.__main_labban.Text = this.var__main_banner;
                 return "";
             }
@@ -1068,12 +1068,12 @@ namespace Dbasic
                 this.Other.FileSearch("__main_alfiles", "myshows", "*.swf").ToString(cul);
                 this.__main_alfiles.Sort(this.Other.GetComparar(1));
                 var__main_x = "0";
-                var__main_count = ((double)this.__main_alfiles.Count) - ((double)1);
-                var__main_limit = (var__main_x == "") ? ((double)0) : double.Parse(var__main_x, cul);
+                var__main_count = this.__main_alfiles.Count - 1;
+                var__main_limit = (var__main_x == "") ? 0 : double.Parse(var__main_x, cul);
                 while (var__main_limit <= var__main_count)
                 {
                     this.__main_lstfiles.Items.Add(Path.GetFileName(this.__main_alfiles[(var__main_x == "") ? 0 : ((int)double.Parse(var__main_x, cul))].ToString()));
-                    var__main_limit = (var__main_x == "") ? ((double)0) : double.Parse(var__main_x, cul);
+                    var__main_limit = (var__main_x == "") ? 0 : double.Parse(var__main_x, cul);
                     var__main_x = (++var__main_limit).ToString(cul);
                 }
                 if (this.__main_alfiles.Count > 0)
@@ -1161,7 +1161,7 @@ namespace Dbasic
             this.__main_frmfileopen.name = "__main_frmfileopen";
             this.__main_frmfileopen.Text = "Tonight's Sky";
             this.__main_frmfileopen.BackColor = Color.FromArgb(-2302756);
-            this.__main_frmfileopen.graphics.FillRectangle((Brush)new SolidBrush(this.__main_frmfileopen.BackColor), 0, 0, this.__main_frmfileopen.Width, this.__main_frmfileopen.Height);
+            this.__main_frmfileopen.graphics.FillRectangle(new SolidBrush(this.__main_frmfileopen.BackColor), 0, 0, this.__main_frmfileopen.Width, this.__main_frmfileopen.Height);
             this.__main_frmfileopen.AddEvents();
             this.htControls.Add("__main_frmfileopen", this.__main_frmfileopen);
             this.__main_imagebutton27 = new CEnhancedImageButton(this);
@@ -1203,7 +1203,7 @@ namespace Dbasic
             this.__main_frmhtml.name = "__main_frmhtml";
             this.__main_frmhtml.Text = "Tonight's Sky";
             this.__main_frmhtml.BackColor = Color.FromArgb(-16777216);
-            this.__main_frmhtml.graphics.FillRectangle((Brush)new SolidBrush(this.__main_frmhtml.BackColor), 0, 0, this.__main_frmhtml.Width, this.__main_frmhtml.Height);
+            this.__main_frmhtml.graphics.FillRectangle(new SolidBrush(this.__main_frmhtml.BackColor), 0, 0, this.__main_frmhtml.Width, this.__main_frmhtml.Height);
             this.__main_frmhtml.AddEvents();
             this.htControls.Add("__main_frmhtml", this.__main_frmhtml);
             this.__main_buttclosels = new CEnhancedImageButton(this);
@@ -1228,7 +1228,7 @@ namespace Dbasic
             this.__main_frmabout.name = "__main_frmabout";
             this.__main_frmabout.Text = "Tonight's Sky";
             this.__main_frmabout.BackColor = Color.FromArgb(-8388608);
-            this.__main_frmabout.graphics.FillRectangle((Brush)new SolidBrush(this.__main_frmabout.BackColor), 0, 0, this.__main_frmabout.Width, this.__main_frmabout.Height);
+            this.__main_frmabout.graphics.FillRectangle(new SolidBrush(this.__main_frmabout.BackColor), 0, 0, this.__main_frmabout.Width, this.__main_frmabout.Height);
             this.__main_frmabout.AddEvents();
             this.htControls.Add("__main_frmabout", this.__main_frmabout);
             this.__main_lababout = new CEnhancedLabel(this);
@@ -1249,7 +1249,7 @@ namespace Dbasic
             this.__main_frmregistration.name = "__main_frmregistration";
             this.__main_frmregistration.Text = "Tonight's Sky";
             this.__main_frmregistration.BackColor = Color.FromArgb(-2302756);
-            this.__main_frmregistration.graphics.FillRectangle((Brush)new SolidBrush(this.__main_frmregistration.BackColor), 0, 0, this.__main_frmregistration.Width, this.__main_frmregistration.Height);
+            this.__main_frmregistration.graphics.FillRectangle(new SolidBrush(this.__main_frmregistration.BackColor), 0, 0, this.__main_frmregistration.Width, this.__main_frmregistration.Height);
             this.__main_frmregistration.AddEvents();
             this.htControls.Add("__main_frmregistration", this.__main_frmregistration);
             this.__main_buttregister = new CEnhancedButton(this);
@@ -1301,7 +1301,7 @@ namespace Dbasic
             this.__main_frmmain.name = "__main_frmmain";
             this.__main_frmmain.Text = "Tonight's Sky";
             this.__main_frmmain.BackColor = Color.FromArgb(-8703695);
-            this.__main_frmmain.graphics.FillRectangle((Brush)new SolidBrush(this.__main_frmmain.BackColor), 0, 0, this.__main_frmmain.Width, this.__main_frmmain.Height);
+            this.__main_frmmain.graphics.FillRectangle(new SolidBrush(this.__main_frmmain.BackColor), 0, 0, this.__main_frmmain.Width, this.__main_frmmain.Height);
             this.__main_frmmain.AddEvents();
             this.htControls.Add("__main_frmmain", this.__main_frmmain);
             this.__main_labban = new CEnhancedLabel(this);
