@@ -326,10 +326,10 @@ namespace Dbasic
                 this.__main_buttfileload.Visible = bool.Parse("false".ToLower(cul));
                 // Month combo items are January to December in order, so the index is the month
                 // number minus 1.
-                this.__main_cmbmonth.SelectedIndex = new DateTime(DateTime.Now.Ticks).Month - 1;
+                this.__main_cmbmonth.SelectedIndex = DateTime.Now.Month - 1;
                 // Index 0 of the year combo is 2005, so the year index is the year minus 2005.
                 // This relies on __main_app_start filling the year list before this method runs.
-                this.__main_cmbyear.SelectedIndex = new DateTime(DateTime.Now.Ticks).Year - 2005;
+                this.__main_cmbyear.SelectedIndex = DateTime.Now.Year - 2005;
                 this.__main_composefilename();
                 var_result = "";
             }
@@ -389,7 +389,7 @@ namespace Dbasic
             string var_result;
             try
             {
-                MessageBox.Show("When visible, a local flash show is selected.", " Function", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1).ToString(cul);
+                MessageBox.Show("When visible, a local flash show is selected.", " Function", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                 var_result = "";
             }
             catch (Exception exception)
@@ -482,7 +482,7 @@ namespace Dbasic
                 // The timer is stopped while the modal reminder is open so ticks do not stack
                 // dialogs. It is restarted afterwards to repeat every minute.
                 this.__main_timerreg.Enabled = bool.Parse("false".ToLower(cul));
-                MessageBox.Show("Please register Tonight's Sky.\r\nhttp://www.torvetro.example/pocket/tsky.html", " Unregistered Software", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1).ToString(cul);
+                MessageBox.Show("Please register Tonight's Sky.\r\nhttp://www.torvetro.example/pocket/tsky.html", " Unregistered Software", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                 this.__main_timerreg.Enabled = bool.Parse("true".ToLower(cul));
                 var_result = "";
             }
@@ -545,7 +545,7 @@ namespace Dbasic
                 {
                     this.__main_reg.RootKey(0x80000001);
                     this.__main_reg.SetStringValue(this.var__main_regkey, "Owner", this.var__main_honyaku);
-                    MessageBox.Show("The software is now registered. Thank you!", " Confirmation", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1).ToString(cul);
+                    MessageBox.Show("The software is now registered. Thank you!", " Confirmation", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                     this.__main_mnuregister.Enabled = bool.Parse("false".ToLower(cul));
                     var_result = "";
                     return var_result;
@@ -554,7 +554,7 @@ namespace Dbasic
                 // message is shown.
                 if (var__main_try != "")
                 {
-                    MessageBox.Show("Wrong registration key!", " Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1).ToString(cul);
+                    MessageBox.Show("Wrong registration key!", " Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                 }
                 this.__main_timerreg.Enabled = bool.Parse("true".ToLower(cul));
                 var_result = "";
@@ -689,7 +689,7 @@ namespace Dbasic
                 // loop re-parses the last added year and increments it, so the item after "2005"
                 // is "2006".
                 var__main_year = "2005";
-                var__main_count = new DateTime(DateTime.Now.Ticks).Year;
+                var__main_count = DateTime.Now.Year;
                 var__main_limit = double.Parse(var__main_year, cul);
                 while (var__main_limit <= var__main_count)
                 {
@@ -698,9 +698,9 @@ namespace Dbasic
                     var__main_year = (++var__main_limit).ToString(cul);
                 }
                 // In December, next year is added as well, so the coming January can be chosen.
-                if (new DateTime(DateTime.Now.Ticks).Month.ToString(cul) == "12")
+                if (DateTime.Now.Month.ToString(cul) == "12")
                 {
-                    this.__main_cmbyear.Items.Add((new DateTime(DateTime.Now.Ticks).Year + 1).ToString(cul));
+                    this.__main_cmbyear.Items.Add((DateTime.Now.Year + 1).ToString(cul));
                 }
                 this.htControls.Remove("__main_hcf");
                 // The negative offsets and sizes larger than the form place the viewer's edges
@@ -837,7 +837,7 @@ namespace Dbasic
             string var_result;
             try
             {
-                MessageBox.Show("Orange when playback is stopped, green when playing.", " Function", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1).ToString(cul);
+                MessageBox.Show("Orange when playback is stopped, green when playing.", " Function", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                 var_result = "";
             }
             catch (Exception exception)
@@ -862,13 +862,13 @@ namespace Dbasic
                     // first show.
                     if (this.LCompareEqual(this.var__main_yy, "2005") && (this.__main_cmbmonth.SelectedIndex < 6))
                     {
-                        MessageBox.Show("The first available show is of July 2005", " Tonight's Sky", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1).ToString(cul);
+                        MessageBox.Show("The first available show is of July 2005", " Tonight's Sky", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                         var_result = "false";
                         return var_result;
                     }
                     if (File.Exists(Path.Combine(this.b4pdir, this.var__main_swfmovie)).ToString(cul).ToLower(cul) == "false")
                     {
-                        MessageBox.Show("Show not found or not yet available.", " Tonight's Sky", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1).ToString(cul);
+                        MessageBox.Show("Show not found or not yet available.", " Tonight's Sky", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                         var_result = "false";
                         return var_result;
                     }
@@ -882,7 +882,7 @@ namespace Dbasic
                     // Any result of 0 or less is a month before July 2005, so playback is refused.
                     if (((var__main_idx == "") ? 0 : double.Parse(var__main_idx, cul)) < 1)
                     {
-                        MessageBox.Show("The first available show is of July 2005", " Tonight's Sky", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1).ToString(cul);
+                        MessageBox.Show("The first available show is of July 2005", " Tonight's Sky", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                         var_result = "false";
                         return var_result;
                     }
@@ -1065,7 +1065,7 @@ namespace Dbasic
                 // folder adds nothing and selects nothing.
                 this.__main_alfiles.Clear();
                 this.__main_lstfiles.Items.Clear();
-                this.Other.FileSearch("__main_alfiles", "myshows", "*.swf").ToString(cul);
+                this.Other.FileSearch("__main_alfiles", "myshows", "*.swf");
                 this.__main_alfiles.Sort(this.Other.GetComparar(1));
                 var__main_x = "0";
                 var__main_count = this.__main_alfiles.Count - 1;
